@@ -19,23 +19,23 @@ namespace RegServer
                 Console.WriteLine(string.Format("\nWelcome to Server Registration for NordeLor ERP, on {0:d} at {1:t}!", DateTime.Today, DateTime.Now));
                 Console.Write("\nServer name ?  ");
                 RegistryKey server;
-                string s, dbname, dbServer, fileServer, newData;
+                string serverName, dbname, dbServer, fileServer, newData;
 
-                s = Console.ReadLine();
+                serverName = Console.ReadLine();
                 //Server does not exist, so add it by creating subkey with the specified name
-                server = regKey.OpenSubKey(s);
+                server = regKey.OpenSubKey(serverName);
                 if (server == null)
-                    server = regKey.CreateSubKey(s);
+                    server = regKey.CreateSubKey(serverName);
                 else
                 {
                     //Server does exist, so ask if the key can be deleted?
-                    Console.Write("\nServer ("+s+ ") setting already exists,\n do you want to delete it (Type 'Yes' or press Enter) ?  ");
+                    Console.Write("\nServer ("+serverName+ ") setting already exists,\n do you want to delete it (Type 'Yes' or press Enter) ?  ");
                     string ch = Console.ReadLine();
                     // Only the exact text "Yes" deletes the settings; "yes", Enter or anything
                     // else keeps them and goes on to the update prompts.
                     if (ch == "Yes")
                     {
-                        regKey.DeleteSubKeyTree(s);
+                        regKey.DeleteSubKeyTree(serverName);
                         Console.Write("\nServer Registration deleted successfully...");
                         Console.ReadKey(true);
                         return;
@@ -72,7 +72,7 @@ namespace RegServer
                 Registry.SetValue(server.Name, "DBServer", dbServer);
                 Registry.SetValue(server.Name, "FileServer", fileServer);
 
-                Console.Write("\nServer (" + s + ") Registered successfully...");
+                Console.Write("\nServer (" + serverName + ") Registered successfully...");
                 Console.ReadKey(true);
             }
             catch (Exception ex)
